@@ -4,6 +4,7 @@ using UnityEngine;
 [Serializable]
 public partial class Rotation : MonoBehaviour
 {
+    public float rotationSpeed;
     public Rotation() => rotationSpeed = 20;
     /// <summary>
     /// Scaling by deltaTime makes speed degrees per second, not per frame.
