@@ -50,7 +50,7 @@ namespace Assets.Scripts
             }
             else
             {
-                realFolder = Directory.GetCurrentDirectory() + "\\" + CaptureFolder;
+                realFolder = Path.Combine(Directory.GetCurrentDirectory(), CaptureFolder);
             }
             var basefolder = realFolder;
             int iterator = 1;
