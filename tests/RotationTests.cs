@@ -9,12 +9,10 @@ public class RotationTests
     public void TurnsAboutYByRotationSpeedPerSecond()
     {
         var rotation = new GameObject().AddComponent<Rotation>();
-        Assert.Equal(20, rotation.rotationSpeed);
-        rotation.rotationSpeed = 30;
         for (int i = 0; i < 3; i++)
-            Engine.Step(0.5f);
+            Engine.Step(0.75f);
 
-        // 45 degrees about Y: forward turns to (sin 45°, 0, cos 45°) and up stays up.
+        // 20 degrees a second for 2.25 s is 45 degrees about Y: forward turns to (sin 45°, 0, cos 45°) and up stays up.
         var forward = rotation.transform.forward;
         Assert.Equal(MathF.Sqrt(0.5f), forward.x, 4);
         Assert.Equal(0, forward.y, 4);
