@@ -36,23 +36,46 @@ public static class SteamVR_Controller
         int frame = -1;
 
         public State GetState() => new State { rAxis0 = axis };
-        public bool GetPressDown(ulong mask) => Sample() && Down(nowPressed, wasPressed, mask);
-        public bool GetPressUp(ulong mask) => Sample() && Down(wasPressed, nowPressed, mask);
-        public bool GetTouch(ulong mask) => Sample() && (nowTouched & mask) != 0;
-        public bool GetTouchDown(ulong mask) => Sample() && Down(nowTouched, wasTouched, mask);
-        public bool GetTouchUp(ulong mask) => Sample() && Down(wasTouched, nowTouched, mask);
+        public bool GetPressDown(ulong mask)
+        {
+            Sample();
+            return Down(nowPressed, wasPressed, mask);
+        }
+
+        public bool GetPressUp(ulong mask)
+        {
+            Sample();
+            return Down(wasPressed, nowPressed, mask);
+        }
+
+        public bool GetTouch(ulong mask)
+        {
+            Sample();
+            return (nowTouched & mask) != 0;
+        }
+
+        public bool GetTouchDown(ulong mask)
+        {
+            Sample();
+            return Down(nowTouched, wasTouched, mask);
+        }
+
+        public bool GetTouchUp(ulong mask)
+        {
+            Sample();
+            return Down(wasTouched, nowTouched, mask);
+        }
 
         static bool Down(ulong now, ulong was, ulong mask) => (now & mask) != 0 && (was & mask) == 0;
 
         // The first call of a frame moves this frame's buttons to the previous frame's.
-        bool Sample()
+        void Sample()
         {
             if (frame != Time.frameCount)
             {
                 frame = Time.frameCount;
                 (wasPressed, wasTouched, nowPressed, nowTouched) = (nowPressed, nowTouched, pressed, touched);
             }
-            return true;
         }
     }
 }
