@@ -17,7 +17,7 @@ public class PickupObject : MonoBehaviour
 		trackedObj = GetComponent<SteamVR_TrackedObject>();
 	}
 
-	void FixedUpdate()
+	void Update()
 	{
 		var device = SteamVR_Controller.Input((int)trackedObj.index);
 

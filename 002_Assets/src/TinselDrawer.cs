@@ -14,7 +14,7 @@ public class TinselDrawer : MonoBehaviour
 		trackedController = GetComponent<SteamVR_TrackedObject>();
 	}
 
-	void FixedUpdate()
+	void Update()
 	{
 		var device = SteamVR_Controller.Input((int)trackedController.index);
 
