@@ -79,13 +79,19 @@ public class DecoratingTests
         controller.GetComponent<SteamVR_TrackedObject>().origin = new GameObject().transform;
         controller.GetComponent<SteamVR_TrackedObject>().origin.Rotate(new Vector3(0, 90, 0));
         device.velocity = new Vector3(1, 0, 0);
-        device.angularVelocity = new Vector3(0, 0, 3);
+        device.angularVelocity = new Vector3(0, 0, 12);
         Trigger(true, Vector3.zero);
         Trigger(false, Vector3.zero);
         var body = ball.GetComponent<Rigidbody>();
         Assert.Equal(-1, body.velocity.z, 4);
-        Assert.Equal(3, body.angularVelocity.x, 4);
-        Assert.Equal(3, body.maxAngularVelocity, 4);
+        Assert.Equal(12, body.angularVelocity.x, 4);
+        Assert.Equal(12, body.maxAngularVelocity, 4);
+
+        var still = NewBall(1);
+        device.angularVelocity = Vector3.zero;
+        Trigger(true, new Vector3(1, 0, 0));
+        Trigger(false, new Vector3(1, 0, 0));
+        Assert.Equal(7, still.GetComponent<Rigidbody>().maxAngularVelocity);
     }
 
     [Fact]

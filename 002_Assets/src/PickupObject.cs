@@ -87,8 +87,8 @@ public class PickupObject : MonoBehaviour
 					rigidbody.angularVelocity = device.angularVelocity;
 				}
 				// The spin cap is raised to the thrown spin, so the default limit does not clip
-				// it.
-				rigidbody.maxAngularVelocity = rigidbody.angularVelocity.magnitude;
+				// it; a slower spin leaves the cap as it was.
+				rigidbody.maxAngularVelocity = System.Math.Max(rigidbody.maxAngularVelocity, rigidbody.angularVelocity.magnitude);
 			}
 
 			// The first pick of an original leaves a static copy at its starting spot. Retagging
