@@ -69,6 +69,8 @@ namespace UnityEngine
         public int[] triangles;
         public Vector3[] normals;
         public Vector2[] uv;
+
+        public void Clear() => (vertices, triangles, normals, uv) = (new Vector3[0], new int[0], new Vector3[0], new Vector2[0]);
     }
 
     public class MeshFilter : Component

@@ -27,7 +27,8 @@ public class TinselTests
     public void TriggerDrawsATubeThatGrowsEveryFiveCentimetres()
     {
         Step(SteamVR_Controller.ButtonMask.Trigger, 0);
-        Assert.Equal(36 * 4, Assert.Single(Meshes()).vertices.Length);
+        var first = Assert.Single(Meshes());
+        Assert.Equal(36 * 4, first.vertices.Length);
         Assert.DoesNotContain(Meshes()[0].vertices, v => float.IsNaN(v.magnitude));
         Step(SteamVR_Controller.ButtonMask.Trigger, 0.03f);
         Assert.Equal(36 * 4, Meshes()[0].vertices.Length);
@@ -35,6 +36,7 @@ public class TinselTests
         Step(SteamVR_Controller.ButtonMask.Trigger, 0.09f);
 
         var mesh = Meshes()[0];
+        Assert.Same(first, mesh);
         Assert.Equal(2 * 36 * 4, mesh.vertices.Length);
         Assert.Equal(2 * 36 * 6, mesh.triangles.Length);
         Assert.Equal((2 * 36 * 4, 2 * 36 * 4), (mesh.normals.Length, mesh.uv.Length));

@@ -9,6 +9,7 @@ public class TinselCreator : MonoBehaviour
 {
 	private int oldLength;
 	private List<Vector3> path = new List<Vector3>();
+	private Mesh mesh;
 
 	void Start()
 	{
@@ -21,8 +22,13 @@ public class TinselCreator : MonoBehaviour
 		float thickness = .04f;
 
 		MeshFilter mesher = GetComponent<MeshFilter>();
-		Mesh mesh = new Mesh();
-		mesher.mesh = mesh;
+		// One mesh is made per tinsel and refilled on every rebuild, so no old mesh is left behind.
+		if (mesh == null)
+		{
+			mesh = new Mesh();
+			mesher.mesh = mesh;
+		}
+		mesh.Clear();
 
 		List<Vector3> vertices = new List<Vector3>();
 		List<int> triangles = new List<int>();
