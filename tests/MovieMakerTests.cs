@@ -47,7 +47,7 @@ public class MovieMakerTests : IDisposable
 
         var files = Directory.GetFiles("TestCapture").Order().ToArray();
         Assert.Equal(3, files.Length);
-        Assert.EndsWith($"frame {Time.frameCount - 2:D4}.bmp", files[2]);
+        Assert.EndsWith($"frame {Time.frameCount - 2:D4}.png", files[2]);
         var png = File.ReadAllBytes(files[0]);
         Assert.Equal("PNG", System.Text.Encoding.ASCII.GetString(png, 1, 3));
         Assert.Equal((4, 2), (png[19], png[23]));

@@ -116,8 +116,8 @@ namespace Assets.Scripts
             if (isCapturing)
             {
                 // D04 pads the frame number to at least four digits, so frame 7 gives "frame
-                // 0007.bmp" and frame 12345 gives "frame 12345.bmp".
-                var filename = string.Format("{0}/frame {1:D04}.bmp", realFolder, Time.frameCount);
+                // 0007.png" and frame 12345 gives "frame 12345.png".
+                var filename = string.Format("{0}/frame {1:D04}.png", realFolder, Time.frameCount);
                 print("Capturing: " + filename);
 
                 // ReadPixels copies from RenderTexture.active, so movieCamera must render into a
