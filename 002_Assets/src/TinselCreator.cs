@@ -36,8 +36,6 @@ public class TinselCreator : MonoBehaviour
 		List<Vector2> uv = new List<Vector2>();
 
 		int iterator = 0;
-		Vector3 p1 = Vector3.zero;
-		Vector3 p2 = Vector3.zero;
 
 		// A path of fewer than two points gives an empty mesh.
 		for (int i = 0; i < path.Count - 1; i++)
@@ -64,15 +62,10 @@ public class TinselCreator : MonoBehaviour
 				ortho.Normalize();
 				ortho = Quaternion.AngleAxis(angle, dir) * ortho.normalized;
 				ortho *= thickness;
-				p1 = start;
-				p2 = start + ortho;
-				vertices.Add(p1);
-				vertices.Add(p2);
+				vertices.Add(start);
+				vertices.Add(start + ortho);
 				vertices.Add(end + ortho);
 				vertices.Add(end);
-
-				p1 = end;
-				p2 = end + ortho;
 
 				// Winding and normal alternate on every strip.
 				if (flip)
@@ -105,13 +98,13 @@ public class TinselCreator : MonoBehaviour
 				normals.Add(normal);
 				flip = !flip;
 
-				float volanyfl = angle / 360f;
+				float angleFraction = angle / 360f;
 				// u spans 10 × segment length, so a 0.05 m segment covers 0.5 in u.
 				float s = 10.0f * dir.magnitude;
-				uv.Add(new Vector2(volanyfl + s, 0.0f));
-				uv.Add(new Vector2(volanyfl + s, 1.0f));
-				uv.Add(new Vector2(volanyfl, 1.0f));
-				uv.Add(new Vector2(volanyfl, 0.0f));
+				uv.Add(new Vector2(angleFraction + s, 0.0f));
+				uv.Add(new Vector2(angleFraction + s, 1.0f));
+				uv.Add(new Vector2(angleFraction, 1.0f));
+				uv.Add(new Vector2(angleFraction, 0.0f));
 			}
 		}
 
