@@ -60,7 +60,7 @@ public class TinselDrawer : MonoBehaviour
 
 	private void ClearAllTinsels()
 	{
-		TinselCreator[] tinselDestroyMe = FindObjectsOfType<TinselCreator>() as TinselCreator[];
+		TinselCreator[] tinselDestroyMe = FindObjectsOfType<TinselCreator>();
 		foreach (TinselCreator tinsel in tinselDestroyMe)
 		{
 			Destroy(tinsel.gameObject);
