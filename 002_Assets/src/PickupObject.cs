@@ -95,9 +95,9 @@ public class PickupObject : MonoBehaviour
 			// stops later picks of the same object from copying it again.
 			if (pickedObject.tag == "Pickable")
 			{
-				var destroyedObject = Instantiate(pickedObject, pickedObjectOriginalPos, Quaternion.identity);
-				Destroy(destroyedObject.GetComponent<FixedJoint>());
-				Destroy(destroyedObject.GetComponent<Rigidbody>());
+				var staticCopy = Instantiate(pickedObject, pickedObjectOriginalPos, Quaternion.identity);
+				Destroy(staticCopy.GetComponent<FixedJoint>());
+				Destroy(staticCopy.GetComponent<Rigidbody>());
 				pickedObject.tag = "PickablePlaced";
 			}
 			pickedObject = null;
