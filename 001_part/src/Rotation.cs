@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public partial class Rotation : MonoBehaviour
+public class Rotation : MonoBehaviour
 {
     public float rotationSpeed;
     public Rotation() => rotationSpeed = 20;
