@@ -1,5 +1,5 @@
 // Stand-in for the SteamVR plug-in (SteamVR_TrackedObject, SteamVR_Controller) and the two OpenVR types
-// that SteamVR_CameraFlip.cs declares fields of. No headset stands behind them: the host's part sets each
+// that OpenVRTypes.cs declares fields of. No headset stands behind them: the host's part sets each
 // controller's Device as the headset would.
 using System.Collections.Generic;
 using UnityEngine;
